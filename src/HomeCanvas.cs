@@ -168,6 +168,7 @@ public class HomeCanvas : BaseCanvas
         Hide();
         titleParticles.Stop();
         titleParticles.Clear();
+        GameManager.Current.levelManager.currentLevelID = 0;
         GameManager.Current.StartGame(0.5f);
         darkPanelFade.FadeOut(0.5f);
     }

@@ -1,0 +1,5 @@
+public enum CylSide
+{
+    Left,
+    Right
+}

@@ -1,0 +1,6 @@
+public enum CylStatus
+{
+    IncomingCylinder,
+    Fading,
+    Invisible
+}

@@ -1,0 +1,6 @@
+public enum IncentivizedType
+{
+    ExtraLife,
+    EarnCurrency,
+    UnlockLevel
+}

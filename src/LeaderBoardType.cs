@@ -1,0 +1,5 @@
+public enum LeaderBoardType
+{
+    Endless,
+    Levels
+}

@@ -1,0 +1,5 @@
+public enum PlayerDirection
+{
+    Left,
+    Right
+}

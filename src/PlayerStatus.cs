@@ -1,0 +1,8 @@
+public enum PlayerStatus
+{
+    Flying,
+    Docking,
+    Aiming,
+    ElectroBuggy,
+    Rocket
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the tap hint image that InGameCanvas shows and hides.
+/// </summary>
+public class Tutorial : MonoBehaviour
+{
+}

@@ -1,0 +1,42 @@
+// Stand-in for Unity's Component and Behaviour (engine stub): a part of a GameObject; a Behaviour can be switched off.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+        public Transform transform => gameObject.transform;
+        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+
+        public bool CompareTag(string t) => gameObject.tag == t;
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public Component GetComponent(Type type) => gameObject.GetComponent(type);
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) =>
+            gameObject.SendMessage(methodName, value, options);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledField = true;
+
+        // A MonoBehaviour on an active object hears OnEnable / OnDisable when this changes.
+        public bool enabled
+        {
+            get => enabledField;
+            set
+            {
+                if (value == enabledField) return;
+                enabledField = value;
+                if (this is MonoBehaviour mb) World.EnabledChanged(mb);
+            }
+        }
+
+        public bool isActiveAndEnabled => enabledField && gameObject != null && gameObject.activeInHierarchy;
+    }
+}

@@ -1,0 +1,98 @@
+// Stand-in for the native plugin's ads part (GoogleMobileAd, its banner and banner sizes): ads load in memory and print when shown.
+using System;
+using UnityEngine;
+
+public enum GADBannerSize { SMART_BANNER }
+
+public static class GoogleMobileAd
+{
+    public static event Action<string, int> OnRewarded;
+
+    public static bool IsInited { get; private set; }
+    public static bool IsInterstitialReady { get; private set; }
+    public static bool IsRewardedVideoReady { get; private set; }
+
+    private static bool interstitialLoading;
+    private static bool rewardedLoading;
+
+    public static void Init()
+    {
+        IsInited = true;
+    }
+
+    public static void LoadInterstitialAd()
+    {
+        if (IsInterstitialReady || interstitialLoading) return;
+        interstitialLoading = true;
+        PluginsHost.Later(0.5f, () => { interstitialLoading = false; IsInterstitialReady = true; });
+    }
+
+    public static void LoadRewardedVideo()
+    {
+        if (IsRewardedVideoReady || rewardedLoading) return;
+        rewardedLoading = true;
+        PluginsHost.Later(0.5f, () => { rewardedLoading = false; IsRewardedVideoReady = true; });
+    }
+
+    public static void ShowInterstitialAd()
+    {
+        if (!IsInterstitialReady) return;
+        IsInterstitialReady = false;
+        HostLog.Write("[ad] interstitial shown");
+    }
+
+    public static void ShowRewardedVideo()
+    {
+        if (!IsRewardedVideoReady) return;
+        IsRewardedVideoReady = false;
+        HostLog.Write("[ad] rewarded video shown");
+        PluginsHost.Later(1f, () => { if (OnRewarded != null) OnRewarded("reward", 1); });
+    }
+
+    public static GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
+    {
+        return new GoogleMobileAdBanner(anchor, size);
+    }
+
+    internal static void ResetState()
+    {
+        OnRewarded = null;
+        IsInited = false;
+        IsInterstitialReady = false;
+        IsRewardedVideoReady = false;
+        interstitialLoading = false;
+        rewardedLoading = false;
+    }
+}
+
+public class GoogleMobileAdBanner
+{
+    public const int SmartBannerHeight = 100;
+
+    public readonly TextAnchor Anchor;
+    public readonly GADBannerSize Size;
+    public bool IsVisible { get; private set; }
+
+    public GoogleMobileAdBanner(TextAnchor anchor, GADBannerSize size)
+    {
+        Anchor = anchor;
+        Size = size;
+    }
+
+    public int width { get { return IsVisible ? Screen.width : 0; } }
+    public int height { get { return IsVisible ? SmartBannerHeight : 0; } }
+
+    public void Show()
+    {
+        if (IsVisible) return;
+        IsVisible = true;
+        HostLog.Write("[ad] banner shown (" + width + "x" + height + ", " + Anchor + ")");
+    }
+
+    public void Hide()
+    {
+        if (!IsVisible) return;
+        IsVisible = false;
+        HostLog.Write("[ad] banner hidden");
+    }
+}
