@@ -35,17 +35,17 @@ namespace UnityEngine
                 Time.inFixedStep = true;
                 try
                 {
-                    World.Each(l => l.FixedUpdate);
+                    World.Each(0);
                     try { Physics.Simulate(Time.fixedDeltaTime); }
                     catch (Exception e) { World.Report(e); }
                 }
                 finally { Time.inFixedStep = false; }
             }
 
-            World.Each(l => l.Update);
+            World.Each(1);
             Invokes.Run();
             Coroutines.RunFrame();
-            World.Each(l => l.LateUpdate);
+            World.Each(2);
             Coroutines.RunEndOfFrame();
             World.FlushDestroys();
         }

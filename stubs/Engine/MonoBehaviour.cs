@@ -9,6 +9,7 @@ namespace UnityEngine
     {
         internal bool awoken, started, enableSent;
         internal World.Life life;
+        internal Action[] loop;
 
         public Coroutine StartCoroutine(IEnumerator routine) => StartRoutine(routine, null);
 

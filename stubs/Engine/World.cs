@@ -140,16 +140,38 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray()) StartIfDue(mb);
         }
 
-        // FixedUpdate, Update or LateUpdate on each running behaviour, after its Start.
-        internal static void Each(Func<Life, MethodInfo> pick)
+        // FixedUpdate (0), Update (1) or LateUpdate (2) on each running behaviour, after its Start.
+        internal static void Each(int kind)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
                 if (!Runs(mb)) continue;
                 StartIfDue(mb);
-                MethodInfo m = pick(LifeOf(mb));
-                if (m != null && Runs(mb)) Call(mb, m, null);
+                Action a = Loop(mb, kind);
+                if (a == null || !Runs(mb)) continue;
+                try { a(); }
+                catch (Exception e) { Report(e is TargetInvocationException t ? t.InnerException ?? e : e); }
             }
+        }
+
+        // Bound once per behaviour, so the per-frame calls are plain delegate calls.
+        static Action Loop(MonoBehaviour mb, int kind)
+        {
+            if (mb.loop == null)
+            {
+                Life l = LifeOf(mb);
+                mb.loop = new Action[3];
+                MethodInfo[] ms = { l.FixedUpdate, l.Update, l.LateUpdate };
+                for (int i = 0; i < 3; i++)
+                {
+                    MethodInfo m = ms[i];
+                    if (m == null) continue;
+                    mb.loop[i] = m.ReturnType == typeof(void)
+                        ? (Action)m.CreateDelegate(typeof(Action), mb)
+                        : () => m.Invoke(mb, null);
+                }
+            }
+            return mb.loop[kind];
         }
 
         internal static void SendPause(bool paused)
