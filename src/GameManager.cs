@@ -34,7 +34,7 @@ public class GameManager : MonoBehaviour
     public float Score;
 
     // The camera sits this far above the docked ball; the first dock leaves it where it starts.
-    private const float cameraAboveBall = 1.3f;
+    private const float cameraAboveBall = 0.5f;
     private const float ballDropHeight = 2f;
     private Vector3 cameraStartPosition;
     private bool isRevived;

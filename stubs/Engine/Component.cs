@@ -36,7 +36,5 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) World.EnabledChanged(mb);
             }
         }
-
-        public bool isActiveAndEnabled => enabledField && gameObject != null && gameObject.activeInHierarchy;
     }
 }

@@ -27,19 +27,15 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
-        internal readonly string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done, atEndOfFrame;
         internal int wakeFrame;
         internal double wakeTime;
         internal Coroutine waitOn;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             this.owner = owner;
-            this.root = root;
-            this.methodName = methodName;
             stack.Push(root);
         }
     }
@@ -50,9 +46,9 @@ namespace UnityEngine
         internal static int endOfFramePassed;
 
         // Runs at once up to its first yield.
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine(owner, routine, methodName);
+            var co = new Coroutine(owner, routine);
             running.Add(co);
             Advance(co);
             return co;

@@ -135,7 +135,8 @@ namespace UnityEngine
                                    ?? World.FindMethod(c.GetType(), methodName, 0, null);
                     if (m == null) continue;
                     received = true;
-                    World.Call(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
+                    ParameterInfo[] ps = m.GetParameters();
+                    World.Call(mb, m, ps.Length == 1 ? new[] { World.Fit(value, ps[0].ParameterType) } : null);
                 }
             }
             if (!received && options == SendMessageOptions.RequireReceiver)

@@ -20,14 +20,11 @@ namespace UnityEngine
         internal static void Add(MonoBehaviour owner, string name, float delay, float rate) =>
             entries.Add(new Entry { owner = owner, name = name, due = Time.Current + delay, rate = rate });
 
-        internal static void Cancel(MonoBehaviour owner, string name)
+        internal static void Cancel(MonoBehaviour owner)
         {
             foreach (Entry e in entries)
-                if (e.owner == (object)owner && (name == null || e.name == name)) e.cancelled = true;
+                if (e.owner == (object)owner) e.cancelled = true;
         }
-
-        internal static bool Has(MonoBehaviour owner, string name) =>
-            entries.Exists(e => !e.cancelled && e.owner == (object)owner && e.name == name);
 
         // Each due call runs once a frame; a repeating one is then due rate seconds later.
         internal static void Run()

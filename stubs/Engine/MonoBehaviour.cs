@@ -11,9 +11,7 @@ namespace UnityEngine
         internal World.Life life;
         internal Action[] loop;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => StartRoutine(routine, null);
-
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => StartRoutine(routine);
 
         // The method (any access, also in a base class) that returns IEnumerator, given the value if it takes one.
         public Coroutine StartCoroutine(string methodName, object value)
@@ -29,10 +27,10 @@ namespace UnityEngine
             IEnumerator routine;
             try { routine = (IEnumerator)m.Invoke(this, args); }
             catch (TargetInvocationException e) { World.Report(e.InnerException ?? e); return null; }
-            return StartRoutine(routine, methodName);
+            return StartRoutine(routine);
         }
 
-        Coroutine StartRoutine(IEnumerator routine, string methodName)
+        Coroutine StartRoutine(IEnumerator routine)
         {
             if (routine == null) return null;
             if (gameObject == null || destroyed || !gameObject.activeInHierarchy)
@@ -40,19 +38,12 @@ namespace UnityEngine
                 HostLog.Write("[log] error: Coroutine couldn't be started because the game object '" + (gameObject == null ? "" : name) + "' is inactive!");
                 return null;
             }
-            return Coroutines.Start(this, routine, methodName);
+            return Coroutines.Start(this, routine);
         }
 
-        public void StopCoroutine(string methodName) => Coroutines.Stop(c => c.owner == (object)this && c.methodName == methodName);
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(c => c.owner == (object)this && c.root == routine);
-        public void StopCoroutine(Coroutine routine) => Coroutines.Stop(c => c == routine && c.owner == (object)this);
         public void StopAllCoroutines() => Coroutines.Stop(c => c.owner == (object)this);
 
-        // Calls the method by name after time seconds of game time; it runs even while this is disabled or inactive.
-        public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, -1f);
+        // Calls the method by name after time seconds of game time, then every repeatRate; also while disabled or inactive.
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Invokes.Add(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Invokes.Cancel(this, null);
-        public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
-        public bool IsInvoking(string methodName) => Invokes.Has(this, methodName);
     }
 }

@@ -44,7 +44,7 @@ namespace UnityEngine
                     {
                         if (other.isTrigger || ReferenceEquals(other, mine)) continue;
                         if (ReferenceEquals(owners[other], rb) || IsUnder(other.transform, rb.transform)) continue;
-                        PushOut(rb, mine, other);
+                        PushOut(rb, mine, other, step);
                     }
                 }
             }
@@ -113,11 +113,25 @@ namespace UnityEngine
         }
 
         // Moves the body out of other along the shallowest axis and stops its velocity into it.
-        static void PushOut(Rigidbody rb, Collider mine, Collider other)
+        // An axis the body only crossed in this step is the side it came in by; among those the shallowest wins.
+        static void PushOut(Rigidbody rb, Collider mine, Collider other, float step)
         {
             if (!Overlap(mine, other, out int axis, out float depth)) return;
             mine.GetBox(out Vector3 amin, out Vector3 amax);
             other.GetBox(out Vector3 bmin, out Vector3 bmax);
+            Vector3 moved = rb.velocity * step;
+            float best = float.MaxValue;
+            for (int i = 0; i < 3; i++)
+            {
+                float d = Math.Min(Get(amax, i), Get(bmax, i)) - Math.Max(Get(amin, i), Get(bmin, i));
+                float before = Math.Min(Get(amax, i) - Get(moved, i), Get(bmax, i)) - Math.Max(Get(amin, i) - Get(moved, i), Get(bmin, i));
+                if (before <= Skin && d < best)
+                {
+                    best = d;
+                    axis = i;
+                    depth = d;
+                }
+            }
             float ac = Get(amin + amax, axis), bc = Get(bmin + bmax, axis);
             float sign;
             if (ac != bc) sign = ac > bc ? 1f : -1f;

@@ -49,8 +49,6 @@ namespace UnityEngine
             return FromAxes(r, u, f);
         }
 
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
         // Columns of the rotation matrix are the rotated x, y and z axes.
         static Quaternion FromAxes(Vector3 c0, Vector3 c1, Vector3 c2)
         {
@@ -108,7 +106,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Degrees360(ex), Degrees360(ey), Degrees360(ez));
             }
-            set { this = Euler(value); }
         }
 
         static float Degrees360(double radians)

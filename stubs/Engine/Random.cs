@@ -14,7 +14,5 @@ namespace UnityEngine
             double t = rng.Next(0, (1 << 24) + 1) / (double)(1 << 24);
             return (float)(min + (max - min) * t);
         }
-
-        public static float value => Range(0f, 1f);
     }
 }

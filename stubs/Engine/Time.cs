@@ -11,7 +11,6 @@ namespace UnityEngine
         internal static double Current => inFixedStep ? fixedNow : now;
         public static float time => (float)Current;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
-        public static float fixedTime => (float)fixedNow;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float unscaledTime => (float)unscaledNow;
         public static float unscaledDeltaTime { get; internal set; }

@@ -55,7 +55,7 @@ namespace UnityEngine
 
         static bool Fits(object v, Type t) =>
             v == null ? !t.IsValueType || Nullable.GetUnderlyingType(t) != null
-                      : t.IsInstanceOfType(v) || (v is IConvertible && t.IsPrimitive);
+                      : t.IsInstanceOfType(v) || (v is IConvertible && !(v is string) && t.IsPrimitive);
 
         internal static object Fit(object v, Type t) =>
             v == null || t.IsInstanceOfType(v) ? v : Convert.ChangeType(v, t);
@@ -88,7 +88,7 @@ namespace UnityEngine
                 object r = m.Invoke(mb, args);
                 if (r is IEnumerator routine && m.Name == "Start") mb.StartCoroutine(routine);
             }
-            catch (TargetInvocationException e) { Report(e.InnerException ?? e); }
+            catch (Exception e) { Report(e is TargetInvocationException t ? t.InnerException ?? e : e); }
         }
 
         internal static void Report(Exception e)
@@ -146,9 +146,13 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
                 if (!Runs(mb)) continue;
-                StartIfDue(mb);
+                if (!mb.started)
+                {
+                    StartIfDue(mb);
+                    if (!Runs(mb)) continue;
+                }
                 Action a = Loop(mb, kind);
-                if (a == null || !Runs(mb)) continue;
+                if (a == null) continue;
                 try { a(); }
                 catch (Exception e) { Report(e is TargetInvocationException t ? t.InnerException ?? e : e); }
             }
@@ -263,7 +267,7 @@ namespace UnityEngine
             {
                 behaviours.Remove(mb);
                 Coroutines.Stop(co => co.owner == (object)mb);
-                Invokes.Cancel(mb, null);
+                Invokes.Cancel(mb);
             }
         }
 

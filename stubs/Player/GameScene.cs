@@ -290,8 +290,7 @@ public static class GameScene
     }
 
     /// <summary>
-    /// A basket: the solid bottom (Icosphere) catches the ball, the ring (Torus) is open, and the
-    /// docking trigger sits just above the bottom.
+    /// A basket: the solid bottom (Icosphere) and docking cushion catch the ball; the ring (Torus) is open.
     /// </summary>
     static GameObject BuildHoop()
     {
@@ -299,14 +298,15 @@ public static class GameScene
         hoop.AddComponent<Hoop>();
         GameObject basket = Child("Icosphere_001", hoop, new Vector3(0, -0.75f, 0));
         Renderer(basket, Mat("hoop"));
-        Box<MeshCollider>(basket, new Vector3(1.9f, 0.3f, 2f));
+        // Reaches just past the cushion's docking reach: a ball resting on it has docked, and one docked beside the cushion falls onto it.
+        Box<MeshCollider>(basket, new Vector3(1.21f, 0.3f, 2f));
         GameObject ring = Child("Torus_001", hoop);
         Renderer(ring, Mat("ring"));
         Box<MeshCollider>(ring, new Vector3(1.9f, 0.2f, 2f), true);
-        GameObject dock = Child("DockingCollider", hoop);
+        // A solid cushion on the bottom: a ball reaches it only from above or falls beside it onto the bottom.
+        GameObject dock = Child("DockingCollider", hoop, new Vector3(0, -0.3f, 0));
         dock.tag = "dock";
-        // As wide as the bottom, so a ball that lands on it has docked.
-        Box<BoxCollider>(dock, new Vector3(1.9f, 0.3f, 2f), true);
+        Box<BoxCollider>(dock, new Vector3(0.9f, 0.6f, 2f));
         Child("Vector Grid", hoop, new Vector3(0, 0, 1)).AddComponent<VectorGrid>();
         return hoop;
     }

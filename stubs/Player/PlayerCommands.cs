@@ -198,6 +198,15 @@ public static class PlayerCommands
         PlayerManager ball = gm.activePlayerManager;
         text.AppendLine(ball == null ? "ball: none" : string.Format(CultureInfo.InvariantCulture, "ball: ({0:0.0}, {1:0.0}) {2}{3}",
             ball.transform.position.x, ball.transform.position.y, ball.playerStatus, ball.transform.parent == null ? "" : " in " + ball.transform.parent.name));
+        var hoops = new StringBuilder();
+        foreach (Transform hoop in GameObject.Find("Hoops").transform)
+            if (hoop.gameObject.activeSelf && hoop.GetComponent<Hoop>() != null)
+                hoops.Append(string.Format(CultureInfo.InvariantCulture, " {0} ({1:0.0}, {2:0.0}){3}", hoop.name, hoop.position.x, hoop.position.y, hoop.GetComponentInChildren<Gem>() != null ? " gem" : ""));
+        if (hoops.Length > 0) text.AppendLine("hoops:" + hoops);
+        Level level = gm.levelManager.activeLevel;
+        if (level != null && level.ID > 0)
+            text.AppendLine(string.Format(CultureInfo.InvariantCulture, "level {0} (target {1}): {2} sections to go{3}", level.ID, level.levelScore, level.sectionList.Count,
+                level.sectionList.Count == 0 ? "" : string.Format(CultureInfo.InvariantCulture, ", the next end line at y {0:0.0}", level.activeSection.EndPositionYRelativeToWorld)));
         if (AndroidRateUsPopUp.Current != null) text.AppendLine("popup: rate us (answer rate|remind|decline)");
         return text.ToString();
     }
@@ -214,7 +223,8 @@ public static class PlayerCommands
                 string name = child.parent.name.StartsWith("CharWindow") || child.parent.name.StartsWith("PackWindow") ? child.parent.name + "/" + child.name : child.name;
                 text.Append("  [" + name + "]");
                 if (Caption(button) != "") text.Append(" \"" + Caption(button) + "\"");
-                if (button.image != null && button.image.sprite != null) text.Append(" (" + button.image.sprite.name + ")");
+                Image icon = child.Find("Icon") != null ? child.Find("Icon").GetComponent<Image>() : button.image;
+                if (icon != null && icon.sprite != null) text.Append(" (" + icon.sprite.name + ")");
                 if (!button.interactable) text.Append(" (disabled)");
                 if (Covered(child)) text.Append(" (covered)");
                 text.AppendLine();
