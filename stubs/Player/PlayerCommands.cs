@@ -94,24 +94,24 @@ public static class PlayerCommands
         Frame();
     }
 
-    /// <summary>Presses a button on the topmost shown canvas that has it, by name or by "Parent/Name".</summary>
+    /// <summary>Presses a button of the topmost shown canvas (a popup covers those under it), by name, "Parent/Name" or its words.</summary>
     public static bool Click(string name)
     {
-        for (int i = shown.Count - 1; i >= 0; i--)
+        BaseCanvas top = shown.LastOrDefault();
+        Button button = top == null ? null : Buttons(top.transform).FirstOrDefault(b => Path(b.transform).EndsWith("/" + name) || Caption(b) == name);
+        if (button == null)
         {
-            Button button = Buttons(shown[i].transform).FirstOrDefault(b => Path(b.transform).EndsWith("/" + name) || Caption(b) == name);
-            if (button == null) continue;
-            string why = !shown[i].GetComponent<GraphicRaycaster>().enabled ? "the screen is not taking touches yet"
-                : !button.interactable ? "it is disabled"
-                : Covered(button.transform) ? "it is covered" : null;
-            HostLog.Write("[click] " + name + (why == null ? "" : " ignored: " + why));
-            if (why != null) return false;
-            button.Press();
-            Frame();
-            return true;
+            HostLog.Write("[click] no button " + name + " on screen");
+            return false;
         }
-        HostLog.Write("[click] no button " + name + " on screen");
-        return false;
+        string why = !top.GetComponent<GraphicRaycaster>().enabled ? "the screen is not taking touches yet"
+            : !button.interactable ? "it is disabled"
+            : Covered(button.transform) ? "it is covered" : null;
+        HostLog.Write("[click] " + name + (why == null ? "" : " ignored: " + why));
+        if (why != null) return false;
+        button.Press();
+        Frame();
+        return true;
     }
 
     // Touches land on what is drawn last: an active plain image after a button among its siblings covers it.

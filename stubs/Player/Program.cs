@@ -12,7 +12,8 @@ public static class Program
             Environment.SetEnvironmentVariable("http_proxy", GamesService.Start());
 
         GameScene.Build(Path.Combine(Environment.CurrentDirectory, "player.prefs"));
-        PlayerCommands.Frame();
+        // The first second, as a phone shows the app starting, before it takes touches.
+        PlayerCommands.Wait(1);
         HostLog.Write("[player] ready: wait S, tap X Y, drag X0 Y0 X1 Y1, click NAME, key escape, pause, resume, answer rate|remind|decline, screen, quit");
 
         string line;
