@@ -413,7 +413,6 @@ public static class GameScene
         HomeCanvas home = go.AddComponent<HomeCanvas>();
         home.darkPanelFade = DarkPanel(go);
         home.titleParticles = Particles("PFX_Title", go);
-        Label("Title", go, "Round Tower");
         GameObject menu = UI("UIP_Menu", go);
         home.buttonWindow = menu;
         home.playButton = Btn("PlayButton", menu, () => home.PlayButton_Click(), "Play").gameObject;
