@@ -102,18 +102,24 @@ namespace UnityEngine
         {
             a.GetBox(out Vector3 amin, out Vector3 amax);
             b.GetBox(out Vector3 bmin, out Vector3 bmax);
-            float dx = Math.Min(amax.x, bmax.x) - Math.Max(amin.x, bmin.x);
-            float dy = Math.Min(amax.y, bmax.y) - Math.Max(amin.y, bmin.y);
-            float dz = Math.Min(amax.z, bmax.z) - Math.Max(amin.z, bmin.z);
             axis = 0;
-            depth = dx;
-            if (dy < depth) { axis = 1; depth = dy; }
-            if (dz < depth) { axis = 2; depth = dz; }
+            depth = Depth(amin, amax, bmin, bmax, 0);
+            for (int i = 1; i < 3; i++)
+            {
+                float d = Depth(amin, amax, bmin, bmax, i);
+                if (d < depth) { axis = i; depth = d; }
+            }
             return depth > Skin;
         }
 
-        // Moves the body out of other along the shallowest axis and stops its velocity into it.
-        // An axis the body only crossed in this step is the side it came in by; among those the shallowest wins.
+        // How far two boxes overlap along one axis (negative when apart).
+        static float Depth(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, int axis)
+        {
+            return Math.Min(Get(amax, axis), Get(bmax, axis)) - Math.Max(Get(amin, axis), Get(bmin, axis));
+        }
+
+        // Moves the body out of other and stops its velocity into it. An axis the body only crossed in this
+        // step is the side it came in by; among those the shallowest wins (else the shallowest of all).
         static void PushOut(Rigidbody rb, Collider mine, Collider other, float step)
         {
             if (!Overlap(mine, other, out int axis, out float depth)) return;
@@ -123,9 +129,8 @@ namespace UnityEngine
             float best = float.MaxValue;
             for (int i = 0; i < 3; i++)
             {
-                float d = Math.Min(Get(amax, i), Get(bmax, i)) - Math.Max(Get(amin, i), Get(bmin, i));
-                float before = Math.Min(Get(amax, i) - Get(moved, i), Get(bmax, i)) - Math.Max(Get(amin, i) - Get(moved, i), Get(bmin, i));
-                if (before <= Skin && d < best)
+                float d = Depth(amin, amax, bmin, bmax, i);
+                if (Depth(amin - moved, amax - moved, bmin, bmax, i) <= Skin && d < best)
                 {
                     best = d;
                     axis = i;
