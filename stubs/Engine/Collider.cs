@@ -29,14 +29,27 @@ namespace UnityEngine
             max = min;
         }
 
-        // Distance from a point to this collider's shape, 0 when inside.
+        // How many boxes make the shape (a mesh may have several), and each of them.
+        internal virtual int BoxCount => 1;
+
+        internal virtual void GetBox(int part, out Vector3 min, out Vector3 max)
+        {
+            GetBox(out min, out max);
+        }
+
+        // Distance from a point to this collider's shape (its nearest box), 0 when inside.
         internal virtual float DistanceTo(Vector3 p)
         {
-            GetBox(out Vector3 min, out Vector3 max);
-            float dx = Math.Max(Math.Max(min.x - p.x, 0f), p.x - max.x);
-            float dy = Math.Max(Math.Max(min.y - p.y, 0f), p.y - max.y);
-            float dz = Math.Max(Math.Max(min.z - p.z, 0f), p.z - max.z);
-            return MathF.Sqrt(dx * dx + dy * dy + dz * dz);
+            float nearest = float.MaxValue;
+            for (int part = 0; part < BoxCount; part++)
+            {
+                GetBox(part, out Vector3 min, out Vector3 max);
+                float dx = Math.Max(Math.Max(min.x - p.x, 0f), p.x - max.x);
+                float dy = Math.Max(Math.Max(min.y - p.y, 0f), p.y - max.y);
+                float dz = Math.Max(Math.Max(min.z - p.z, 0f), p.z - max.z);
+                nearest = Math.Min(nearest, MathF.Sqrt(dx * dx + dy * dy + dz * dz));
+            }
+            return nearest;
         }
 
         internal static Vector3 Mul(Vector3 a, Vector3 b)

@@ -44,7 +44,7 @@ namespace UnityEngine
                     {
                         if (other.isTrigger || ReferenceEquals(other, mine)) continue;
                         if (ReferenceEquals(owners[other], rb) || IsUnder(other.transform, rb.transform)) continue;
-                        PushOut(rb, mine, other, step);
+                        for (int part = 0; part < other.BoxCount; part++) PushOut(rb, mine, other, part, step);
                     }
                 }
             }
@@ -59,7 +59,7 @@ namespace UnityEngine
                 {
                     if (!trigger.isTrigger || ReferenceEquals(trigger, mine)) continue;
                     if (ReferenceEquals(owners[trigger], rb) || IsUnder(trigger.transform, rb.transform)) continue;
-                    if (!Overlap(mine, trigger, out _, out _)) continue;
+                    if (!Overlap(mine, trigger, 0, out _, out _)) continue;
                     Pair p = new Pair(mine, trigger);
                     now.Add(p);
                     if (!touching.Contains(p)) entered.Add(p);
@@ -97,11 +97,11 @@ namespace UnityEngine
             return false;
         }
 
-        // Boxes overlap with depth on every axis; gives the shallowest axis (0..2) and its depth.
-        static bool Overlap(Collider a, Collider b, out int axis, out float depth)
+        // a's box and b's box number part overlap with depth on every axis; gives the shallowest axis (0..2) and its depth.
+        static bool Overlap(Collider a, Collider b, int part, out int axis, out float depth)
         {
             a.GetBox(out Vector3 amin, out Vector3 amax);
-            b.GetBox(out Vector3 bmin, out Vector3 bmax);
+            b.GetBox(part, out Vector3 bmin, out Vector3 bmax);
             axis = 0;
             depth = Depth(amin, amax, bmin, bmax, 0);
             for (int i = 1; i < 3; i++)
@@ -118,13 +118,13 @@ namespace UnityEngine
             return Math.Min(Get(amax, axis), Get(bmax, axis)) - Math.Max(Get(amin, axis), Get(bmin, axis));
         }
 
-        // Moves the body out of other and stops its velocity into it. An axis the body only crossed in this
+        // Moves the body out of other's box number part and stops its velocity into it. An axis the body only crossed in this
         // step is the side it came in by; among those the shallowest wins (else the shallowest of all).
-        static void PushOut(Rigidbody rb, Collider mine, Collider other, float step)
+        static void PushOut(Rigidbody rb, Collider mine, Collider other, int part, float step)
         {
-            if (!Overlap(mine, other, out int axis, out float depth)) return;
+            if (!Overlap(mine, other, part, out int axis, out float depth)) return;
             mine.GetBox(out Vector3 amin, out Vector3 amax);
-            other.GetBox(out Vector3 bmin, out Vector3 bmax);
+            other.GetBox(part, out Vector3 bmin, out Vector3 bmax);
             Vector3 moved = rb.velocity * step;
             float best = float.MaxValue;
             for (int i = 0; i < 3; i++)
@@ -146,8 +146,6 @@ namespace UnityEngine
             rb.transform.position = rb.transform.position + push;
             Vector3 v = rb.velocity;
             if (Get(v, axis) * sign < 0f) v = With(v, axis, 0f);
-            // A body pushed up stands on the other: friction stops its sliding, so a ball comes to rest.
-            if (axis == 1 && sign > 0f) v = new Vector3(0f, v.y, 0f);
             rb.velocity = v;
         }
 

@@ -298,15 +298,18 @@ public static class GameScene
         hoop.AddComponent<Hoop>();
         GameObject basket = Child("Icosphere_001", hoop, new Vector3(0, -0.75f, 0));
         Renderer(basket, Mat("hoop"));
-        // Reaches just past the cushion's docking reach: a ball resting on it has docked, and one docked beside the cushion falls onto it.
-        Box<MeshCollider>(basket, new Vector3(1.21f, 0.3f, 2f));
+        // A cup: a bottom and two sides reaching above the dock's reach (PlayerManager's 0.69),
+        // so a ball that reaches the dock is inside and stays; nothing outside or above reaches it.
+        MeshCollider cup = Box<MeshCollider>(basket, new Vector3(2.8f, 0.3f, 2f));
+        cup.parts.Add((new Vector3(-1.3f, 0.75f, 0), new Vector3(0.2f, 1.2f, 2f)));
+        cup.parts.Add((new Vector3(1.3f, 0.75f, 0), new Vector3(0.2f, 1.2f, 2f)));
         GameObject ring = Child("Torus_001", hoop);
         Renderer(ring, Mat("ring"));
         Box<MeshCollider>(ring, new Vector3(1.9f, 0.2f, 2f), true);
-        // A solid cushion on the bottom: a ball reaches it only from above or falls beside it onto the bottom.
-        GameObject dock = Child("DockingCollider", hoop, new Vector3(0, -0.3f, 0));
+        // On the bottom: a ball resting anywhere on it is in reach.
+        GameObject dock = Child("DockingCollider", hoop, new Vector3(0, -0.4f, 0));
         dock.tag = "dock";
-        Box<BoxCollider>(dock, new Vector3(0.9f, 0.6f, 2f));
+        Box<BoxCollider>(dock, new Vector3(0.8f, 0.4f, 2f), true);
         Child("Vector Grid", hoop, new Vector3(0, 0, 1)).AddComponent<VectorGrid>();
         return hoop;
     }

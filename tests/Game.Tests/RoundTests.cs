@@ -79,7 +79,11 @@ public class RoundTests
     public void DockingScoresOneOrTwoOffTheWallAndAddsAHoopOnTheOtherSide()
     {
         GameManager gm = StartRound();
-        TestGame.Run(TestGame.Aim(1), "wait 2");
+        // Docks near hoop1's rim while moving outward: the hoop holds it and the round goes on.
+        TestGame.Run("drag 360 700 326.6 493.4", "wait 5");
+        Assert.Equal("hoop1", gm.activePlayerManager.transform.parent.name);
+        Assert.InRange((gm.activePlayerManager.transform.position - Hoop(1).position).magnitude, 0, 1.2f);
+        Assert.True(gm.play);
         Assert.Equal(1, gm.Score);
         Assert.True(TestGame.Printed("[popup] +1") && TestGame.Printed("[sound] correctHit"));
         Transform next = Hoop(2);
