@@ -18,6 +18,11 @@ public static class PlayerCommands
     {
         string[] p = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (p.Length == 0) return true;
+        if (GoogleMobileAd.IsFullScreenAdOpen && (p[0] == "tap" || p[0] == "drag" || p[0] == "click" || p[0] == "key"))
+        {
+            HostLog.Write("[ad] covers the screen: " + line);
+            return true;
+        }
         switch (p[0])
         {
             case "wait":

@@ -11,6 +11,8 @@ public static class GoogleMobileAd
     public static bool IsInited { get; private set; }
     public static bool IsInterstitialReady { get; private set; }
     public static bool IsRewardedVideoReady { get; private set; }
+    // An interstitial or rewarded video covers the whole screen until it closes (the Player reads this).
+    public static bool IsFullScreenAdOpen { get; private set; }
 
     private static bool interstitialLoading;
     private static bool rewardedLoading;
@@ -38,15 +40,24 @@ public static class GoogleMobileAd
     {
         if (!IsInterstitialReady) return;
         IsInterstitialReady = false;
+        IsFullScreenAdOpen = true;
         HostLog.Write("[ad] interstitial shown");
+        PluginsHost.Later(1f, CloseFullScreenAd);
     }
 
     public static void ShowRewardedVideo()
     {
         if (!IsRewardedVideoReady) return;
         IsRewardedVideoReady = false;
+        IsFullScreenAdOpen = true;
         HostLog.Write("[ad] rewarded video shown");
-        PluginsHost.Later(1f, () => { if (OnRewarded != null) OnRewarded("reward", 1); });
+        PluginsHost.Later(1f, () => { CloseFullScreenAd(); if (OnRewarded != null) OnRewarded("reward", 1); });
+    }
+
+    static void CloseFullScreenAd()
+    {
+        IsFullScreenAdOpen = false;
+        HostLog.Write("[ad] closed");
     }
 
     public static GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
@@ -60,6 +71,7 @@ public static class GoogleMobileAd
         IsInited = false;
         IsInterstitialReady = false;
         IsRewardedVideoReady = false;
+        IsFullScreenAdOpen = false;
         interstitialLoading = false;
         rewardedLoading = false;
     }
