@@ -18,6 +18,7 @@ public static class GameScene
         PlayerCommands.ResetForScene();
         PlayerPrefs.FilePath = prefsPath;
         PlayerPrefs.Load();
+        GooglePlayManager.FilePath = System.IO.Path.ChangeExtension(prefsPath, ".playgames");
         Screen.width = 720;
         Screen.height = 1280;
         Physics.gravity = new Vector3(0, -75, 0);

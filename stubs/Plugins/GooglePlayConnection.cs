@@ -30,6 +30,7 @@ public class GooglePlayConnection : Singleton<GooglePlayConnection>
         {
             State = GPConnectionState.STATE_CONNECTED;
             HostLog.Write("[play-games] signed in");
+            Singleton<GooglePlayManager>.Instance.Load();
             if (ActionConnectionResultReceived != null)
                 ActionConnectionResultReceived(new GooglePlayConnectionResult(GooglePlayConnectionResult.SUCCESS));
         });

@@ -1,6 +1,8 @@
-// Stand-in for the native plugin's Google Play Games services (GooglePlayManager, leaderboards, scores, achievements): boards and achievements kept in memory.
+// Stand-in for the native plugin's Google Play Games services (GooglePlayManager, leaderboards, scores, achievements): the signed-in player's
+// boards and achievements, kept in a small file that stands in for the account (read at sign-in, written when they move).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using SA.Common.Pattern;
 using UnityEngine;
 
@@ -47,9 +49,18 @@ public class GPLeaderBoard
 
 public class GPAchievement
 {
-    public const int TotalSteps = 100;
+    // The steps of the game's achievements as set up in the Play console: a first medal 2 (a medal adds 2), five medals 5,
+    // ten medals 10, and the points ones 10000 (a round adds score × 10000 / N); any other is a plain one of one step.
+    static readonly Dictionary<string, int> Totals = new Dictionary<string, int>
+    {
+        { "YOUR_ACHIEVEMENT1_ID", 2 }, { "YOUR_ACHIEVEMENT2_ID", 2 }, { "YOUR_ACHIEVEMENT3_ID", 2 },
+        { "YOUR_ACHIEVEMENT4_ID", 5 }, { "YOUR_ACHIEVEMENT5_ID", 5 }, { "YOUR_ACHIEVEMENT6_ID", 5 },
+        { "YOUR_ACHIEVEMENT7_ID", 10 }, { "YOUR_ACHIEVEMENT8_ID", 10 }, { "YOUR_ACHIEVEMENT9_ID", 10 },
+        { "YOUR_ACHIEVEMENT10_ID", 10000 }, { "YOUR_ACHIEVEMENT11_ID", 10000 }, { "YOUR_ACHIEVEMENT12_ID", 10000 },
+    };
 
     public readonly string Id;
+    public int TotalSteps { get { return Totals.TryGetValue(Id, out int total) ? total : 1; } }
     public int CurrentSteps { get; private set; }
 
     public GPAchievement(string id) { Id = id; }
@@ -72,6 +83,9 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 
     public readonly List<GPAchievement> Achievements = new List<GPAchievement>();
     public readonly List<GPLeaderBoard> LeaderBoards = new List<GPLeaderBoard>();
+
+    // The file that holds the player's boards and achievements (set by the host); null keeps them in memory only.
+    public static string FilePath { get; set; }
 
     public void LoadAchievements()
     {
@@ -97,6 +111,7 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
     public void SubmitScoreById(string id, long score)
     {
         GetLeaderBoard(id).Submit(score);
+        Save();
     }
 
     public GPAchievement GetAchievement(string id)
@@ -117,6 +132,7 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
         achievement.Increment(steps);
         if (!wasUnlocked && achievement.State == GPAchievementState.STATE_UNLOCKED)
             HostLog.Write("[play-games] achievement unlocked: " + id);
+        Save();
     }
 
     public void ShowLeaderBoardsUI()
@@ -130,8 +146,30 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
     {
         HostLog.Write("[play-games] achievements (" + Achievements.Count + ")");
         foreach (GPAchievement a in Achievements)
-            HostLog.Write("[play-games] achievement " + a.Id + ": " + a.CurrentSteps + "/" + GPAchievement.TotalSteps
+            HostLog.Write("[play-games] achievement " + a.Id + ": " + a.CurrentSteps + "/" + a.TotalSteps
                 + (a.State == GPAchievementState.STATE_UNLOCKED ? " unlocked" : ""));
+    }
+
+    // At sign-in: what the account holds comes back; a board or achievement keeps the higher of that and what is here.
+    internal void Load()
+    {
+        if (string.IsNullOrEmpty(FilePath) || !File.Exists(FilePath)) return;
+        foreach (string line in File.ReadAllLines(FilePath))
+        {
+            string[] p = line.Split('\t');
+            if (p.Length != 3 || !int.TryParse(p[2], out int value)) continue;
+            if (p[0] == "board") GetLeaderBoard(p[1]).Submit(value);
+            else if (p[0] == "achievement") GetAchievement(p[1]).Increment(value - GetAchievement(p[1]).CurrentSteps);
+        }
+    }
+
+    void Save()
+    {
+        if (string.IsNullOrEmpty(FilePath)) return;
+        var lines = new List<string>();
+        foreach (GPLeaderBoard board in LeaderBoards) lines.Add("board\t" + board.Id + "\t" + board.BestScore);
+        foreach (GPAchievement a in Achievements) lines.Add("achievement\t" + a.Id + "\t" + a.CurrentSteps);
+        File.WriteAllLines(FilePath, lines);
     }
 
     private static void Fire(Action<GooglePlayResult> action)

@@ -277,10 +277,20 @@ public class MenuTests
         TestGame.Run("wait 1.5");
         Assert.Equal(75, gm.statsManager.HighScore);
 
-        // A round reports its achievements.
-        LoseARound();
-        TestGame.Run("wait 1", "click BackButton", "wait 1", "click AchievementsButton");
+        // A 1-point round moves each points achievement by its share of 10000 and unlocks none.
+        TestGame.Run("click PlayButton", "wait 2");
+        TestGame.Run(TestGame.Aim(1), "wait 2");
+        TestGame.Run("drag 360 600 360 450", "wait 3", "click BackButton", "wait 1", "click AchievementsButton");
         Assert.True(TestGame.Printed("[play-games] achievements (3)"));
+        Assert.True(TestGame.Printed("[play-games] achievement YOUR_ACHIEVEMENT10_ID: 100/10000"));
+        Assert.False(TestGame.Printed("[play-games] achievement unlocked: YOUR_ACHIEVEMENT10_ID"));
+
+        // A bronze medal round (10 points) unlocks the first bronze one, which takes two steps.
+        TestGame.Run("click PlayButton", "wait 2");
+        for (int hoop = 1; hoop <= 10; hoop++) TestGame.Run(TestGame.Aim(hoop), "wait 2");
+        Assert.Equal(10, gm.Score);
+        TestGame.Run("drag 360 600 360 450", "wait 3");
+        Assert.True(TestGame.Printed("[play-games] achievement unlocked: YOUR_ACHIEVEMENT1_ID"));
         TestGame.NoErrors();
     }
 
