@@ -36,6 +36,7 @@ public static class PlayerCommands
                 Vector2 from = new Vector2(Number(p[1]), Number(p[2])), to = new Vector2(Number(p[3]), Number(p[4]));
                 Touch(from, TouchPhase.Began);
                 for (int i = 1; i <= 10; i++) Touch(from + (to - from) * (i / 10f), TouchPhase.Moved);
+                PrintAim();
                 Touch(to, TouchPhase.Ended);
                 break;
             case "click":
@@ -189,6 +190,17 @@ public static class PlayerCommands
     }
 
     /// <summary>What is on screen: the shown canvases with their texts and buttons, the score, gems and the ball.</summary>
+    // While the ball is aimed: how far its hoop turned and how many dots of the path show.
+    static void PrintAim()
+    {
+        PlayerManager ball = GameManager.Current.activePlayerManager;
+        if (ball == null || ball.playerStatus != PlayerStatus.Aiming) return;
+        float turn = ball.transform.parent.eulerAngles.z;
+        GameObject path = GameObject.Find("ProjectileContainer");
+        HostLog.Write(string.Format(CultureInfo.InvariantCulture, "[aim] hoop turned {0:0}°, {1} dots", turn > 180 ? turn - 360 : turn,
+            path == null ? 0 : path.transform.Cast<Transform>().Count(d => d.gameObject.activeSelf)));
+    }
+
     public static string ScreenText()
     {
         var text = new StringBuilder();
@@ -202,7 +214,9 @@ public static class PlayerCommands
             gm.statsManager.HighScore, Time.timeScale == 0 ? "  (paused)" : ""));
         PlayerManager ball = gm.activePlayerManager;
         text.AppendLine(ball == null ? "ball: none" : string.Format(CultureInfo.InvariantCulture, "ball: ({0:0.0}, {1:0.0}) {2}{3}",
-            ball.transform.position.x, ball.transform.position.y, ball.playerStatus, ball.transform.parent == null ? "" : " in " + ball.transform.parent.name));
+            ball.transform.position.x, ball.transform.position.y, ball.playerStatus, ball.transform.parent == null ? "" : " in " + ball.transform.parent.name)
+            + ", wears " + string.Join(" ", new[] { gm.costumeManager.charMat.mainTexture.name }.Concat(ball.costumesObject.transform.Cast<Transform>()
+                .Where(a => a.gameObject.activeSelf).Select(a => a.name))));
         var hoops = new StringBuilder();
         foreach (Transform hoop in GameObject.Find("Hoops").transform)
             if (hoop.gameObject.activeSelf && hoop.GetComponent<Hoop>() != null)
@@ -213,6 +227,8 @@ public static class PlayerCommands
             text.AppendLine(string.Format(CultureInfo.InvariantCulture, "level {0} (target {1}): {2} sections to go{3}", level.ID, level.levelScore, level.sectionList.Count,
                 level.sectionList.Count == 0 ? "" : string.Format(CultureInfo.InvariantCulture, ", the next end line at y {0:0.0}", level.activeSection.EndPositionYRelativeToWorld)));
         if (AndroidRateUsPopUp.Current != null) text.AppendLine("popup: rate us (answer rate|remind|decline)");
+        text.AppendLine("walls: " + (gm.wallMaterial.mainTexture == null ? "plain" : gm.wallMaterial.mainTexture.name));
+        text.AppendLine("view: " + gm.mainCamera.pixelRect);
         return text.ToString();
     }
 
@@ -232,10 +248,12 @@ public static class PlayerCommands
                 if (icon != null && icon.sprite != null) text.Append(" (" + icon.sprite.name + ")");
                 if (!button.interactable) text.Append(" (disabled)");
                 if (Covered(child)) text.Append(" (covered)");
+                if (child.Cast<Transform>().Any(c => c.gameObject.activeSelf && c.GetComponent<ParticleSystem>() != null)) text.Append(" (shining)");
                 text.AppendLine();
                 continue;
             }
             if (label != null && label.text != "") text.AppendLine("  " + child.name + ": " + label.text);
+            if (child.GetComponent<Tutorial>() != null || child.GetComponent<Tutorial2>() != null) text.AppendLine("  " + child.name + " (image)");
             Describe(child, text);
         }
     }
