@@ -17,8 +17,6 @@ namespace UnityEngine
         public readonly Type[] Types;
 
         public RequireComponent(Type type) { Types = new[] { type }; }
-        public RequireComponent(Type type, Type type2) { Types = new[] { type, type2 }; }
-        public RequireComponent(Type type, Type type2, Type type3) { Types = new[] { type, type2, type3 }; }
     }
 
     public enum Space { World = 0, Self = 1 }

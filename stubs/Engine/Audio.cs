@@ -5,15 +5,14 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        bool muted, playing, musicHeard;
+        bool playing, musicHeard;
 
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1;
-        public bool mute { get => muted; set { muted = value; Report(); } }
         public bool isPlaying => playing;
 
-        bool Audible(float vol) => !muted && vol > 0 && enabled && gameObject.activeInHierarchy;
+        bool Audible(float vol) => vol > 0 && enabled && gameObject.activeInHierarchy;
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1)
         {

@@ -19,7 +19,6 @@ namespace UnityEngine
             Input.BeginFrame();
 
             Time.frameCount++;
-            Time.unscaledDeltaTime = FrameTime;
             Time.unscaledNow += FrameTime;
             Time.frameDelta = FrameTime * Time.timeScale;
             Time.now += Time.frameDelta;

@@ -48,8 +48,6 @@ namespace UnityEngine
             if (value != activeSelfField) World.ChangeHierarchy(this, () => activeSelfField = value);
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)
@@ -119,8 +117,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 
         // Calls the method (any access) on every MonoBehaviour of this object, with the value when it takes one.
         public void SendMessage(string methodName, object value, SendMessageOptions options)

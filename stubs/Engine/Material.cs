@@ -44,7 +44,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) => colors = colors.SetItem(name, value);
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
         public void SetTexture(string name, Texture value) => textures = textures.SetItem(name, value);
-        public Vector2 GetTextureScale(string name) => scales.TryGetValue(name, out Vector2 v) ? v : new Vector2(1, 1);
         public void SetTextureScale(string name, Vector2 value) => scales = scales.SetItem(name, value);
     }
 }

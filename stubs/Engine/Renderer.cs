@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
         public void SetVertexCount(int count) => positionCount = count;
-        public Vector3 GetPosition(int index) => points[index];
 
         // Out-of-range indices are ignored, as Unity does (with an error message).
         public void SetPosition(int index, Vector3 position)

@@ -94,12 +94,5 @@ namespace UnityEngine
                 transform.rotation = rotateTarget;
             }
         }
-
-        internal void ClearPending()
-        {
-            pendingAcceleration = new Vector3(0f, 0f, 0f);
-            hasMoveTarget = false;
-            hasRotateTarget = false;
-        }
     }
 }

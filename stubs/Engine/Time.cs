@@ -12,8 +12,6 @@ namespace UnityEngine
         public static float time => (float)Current;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float unscaledTime => (float)unscaledNow;
-        public static float unscaledDeltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
 
         public static float timeScale
@@ -26,7 +24,6 @@ namespace UnityEngine
         {
             now = unscaledNow = fixedNow = 0;
             frameDelta = 0f;
-            unscaledDeltaTime = 0f;
             inFixedStep = false;
             frameCount = 0;
             scale = 1f;

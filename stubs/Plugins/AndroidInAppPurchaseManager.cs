@@ -25,7 +25,6 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
 
     private readonly List<string> addedSkus = new List<string>();
     private bool payNext;
-    private int orders;
 
     public void AddProduct(string sku)
     {
@@ -71,8 +70,7 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
             else
             {
                 payNext = false;
-                orders++;
-                GooglePurchaseTemplate purchase = new GooglePurchaseTemplate { SKU = sku, OrderId = "order." + orders };
+                GooglePurchaseTemplate purchase = new GooglePurchaseTemplate { SKU = sku };
                 Inventory.Purchases.Add(purchase);
                 result = new BillingResult(BillingResult.OK, "Purchase successful", purchase);
             }
@@ -120,7 +118,6 @@ public class BillingResult
     }
 
     public bool isSuccess { get { return response == OK; } }
-    public bool isFailure { get { return !isSuccess; } }
 }
 
 public class AndroidInventory
@@ -149,5 +146,4 @@ public class GoogleProductTemplate
 public class GooglePurchaseTemplate
 {
     public string SKU;
-    public string OrderId;
 }

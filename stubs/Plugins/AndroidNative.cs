@@ -11,19 +11,10 @@ public static class AndroidToast
 
 public class AndroidMessage
 {
-    public readonly string Title;
-    public readonly string Message;
-
-    private AndroidMessage(string title, string message)
-    {
-        Title = title;
-        Message = message;
-    }
-
     public static AndroidMessage Create(string title, string message)
     {
         HostLog.Write("[message] " + title + ": " + message);
-        return new AndroidMessage(title, message);
+        return new AndroidMessage();
     }
 }
 

@@ -11,20 +11,16 @@ public class AndroidRateUsPopUp
 
     public event Action<AndroidDialogResult> ActionComplete;
 
-    public readonly string Title;
-    public readonly string Message;
     public readonly string Url;
 
-    private AndroidRateUsPopUp(string title, string message, string url)
+    private AndroidRateUsPopUp(string url)
     {
-        Title = title;
-        Message = message;
         Url = url;
     }
 
     public static AndroidRateUsPopUp Create(string title, string message, string url)
     {
-        AndroidRateUsPopUp popUp = new AndroidRateUsPopUp(title, message, url);
+        AndroidRateUsPopUp popUp = new AndroidRateUsPopUp(url);
         Current = popUp;
         HostLog.Write("[rate] " + title + " — " + message);
         return popUp;

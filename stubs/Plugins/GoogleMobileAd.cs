@@ -8,7 +8,6 @@ public static class GoogleMobileAd
 {
     public static event Action<string, int> OnRewarded;
 
-    public static bool IsInited { get; private set; }
     public static bool IsInterstitialReady { get; private set; }
     public static bool IsRewardedVideoReady { get; private set; }
     // An interstitial or rewarded video covers the whole screen until it closes (the Player reads this).
@@ -17,10 +16,7 @@ public static class GoogleMobileAd
     private static bool interstitialLoading;
     private static bool rewardedLoading;
 
-    public static void Init()
-    {
-        IsInited = true;
-    }
+    public static void Init() { }
 
     public static void LoadInterstitialAd()
     {
@@ -68,7 +64,6 @@ public static class GoogleMobileAd
     internal static void ResetState()
     {
         OnRewarded = null;
-        IsInited = false;
         IsInterstitialReady = false;
         IsRewardedVideoReady = false;
         IsFullScreenAdOpen = false;
@@ -82,13 +77,11 @@ public class GoogleMobileAdBanner
     public const int SmartBannerHeight = 100;
 
     public readonly TextAnchor Anchor;
-    public readonly GADBannerSize Size;
     public bool IsVisible { get; private set; }
 
     public GoogleMobileAdBanner(TextAnchor anchor, GADBannerSize size)
     {
         Anchor = anchor;
-        Size = size;
     }
 
     public int width { get { return IsVisible ? Screen.width : 0; } }

@@ -25,19 +25,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
-    {
-        float current;
+    public class Slider : Selectable { }
 
-        public float minValue { get; set; } = 0;
-        public float maxValue { get; set; } = 1;
-        public float value { get => current; set => current = Mathf.Clamp(value, minValue, maxValue); }
-    }
-
-    public class Scrollbar : Selectable
-    {
-        float current;
-
-        public float value { get => current; set => current = Mathf.Clamp01(value); }
-    }
+    public class Scrollbar : Selectable { }
 }
