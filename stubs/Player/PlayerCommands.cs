@@ -189,7 +189,6 @@ public static class PlayerCommands
         popups.Clear();
     }
 
-    /// <summary>What is on screen: the shown canvases with their texts and buttons, the score, gems and the ball.</summary>
     // While the ball is aimed: how far its hoop turned and how many dots of the path show.
     static void PrintAim()
     {
@@ -201,6 +200,7 @@ public static class PlayerCommands
             path == null ? 0 : path.transform.Cast<Transform>().Count(d => d.gameObject.activeSelf)));
     }
 
+    /// <summary>What is on screen: the shown canvases with their texts and buttons, the score, gems and the ball.</summary>
     public static string ScreenText()
     {
         var text = new StringBuilder();

@@ -157,9 +157,13 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
         foreach (string line in File.ReadAllLines(FilePath))
         {
             string[] p = line.Split('\t');
-            if (p.Length != 3 || !int.TryParse(p[2], out int value)) continue;
+            if (p.Length != 3 || !long.TryParse(p[2], out long value)) continue;
             if (p[0] == "board") GetLeaderBoard(p[1]).Submit(value);
-            else if (p[0] == "achievement") GetAchievement(p[1]).Increment(value - GetAchievement(p[1]).CurrentSteps);
+            else if (p[0] == "achievement")
+            {
+                GPAchievement achievement = GetAchievement(p[1]);
+                achievement.Increment((int)value - achievement.CurrentSteps);
+            }
         }
     }
 
