@@ -62,6 +62,7 @@ public class AdmobManager : MonoBehaviour
 		GoogleMobileAd.Init();
 
         GoogleMobileAd.OnRewarded += HandleOnRewarded;
+        GoogleMobileAd.OnRewardedVideoAdClosed += HandleOnRewardedClosed;
         ShowBanner();
 
         InvokeRepeating("AdRequestHandler", .5f, 3f);
@@ -87,6 +88,21 @@ public class AdmobManager : MonoBehaviour
         
         isRewardedPlaying = false;
         GiveReward();
+
+        RequestRewarded();
+    }
+
+    // Runs whenever a rewarded video closes, also before its end: the sound comes back and a new video is asked for.
+    private void HandleOnRewardedClosed()
+    {
+        isRewardedPlaying = false;
+
+        if (isForcedMute)
+        {
+            isForcedMute = false;
+
+            GameManager.Current.soundManager.ToggleMute();
+        }
 
         RequestRewarded();
     }

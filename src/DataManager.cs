@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -82,10 +83,9 @@ public class DataManager : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(key))
         {
-            // Written in the current culture's format, which drops milliseconds. GetDate parses
-            // with the culture in use at read time and falls back to the default when parsing
-            // fails.
-            PlayerPrefs.SetString(key, value.ToString());
+            // Written in the invariant culture's format, which drops milliseconds. GetDate parses
+            // with the same culture and falls back to the default when parsing fails.
+            PlayerPrefs.SetString(key, value.ToString(CultureInfo.InvariantCulture));
 
             if (instantly) PlayerPrefs.Save();
         }
@@ -159,7 +159,7 @@ public class DataManager : MonoBehaviour
         {
             try
             {
-                returnValue = Convert.ToDateTime(PlayerPrefs.GetString(key));
+                returnValue = Convert.ToDateTime(PlayerPrefs.GetString(key), CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -211,8 +211,7 @@ public class DataManager : MonoBehaviour
             if (LastServerRefresh + TimeSpan.FromDays(3) < DateTime.UtcNow)
             {
                 LastServerRefresh = DateTime.UtcNow;
-                // The stored list stays empty until a non-empty response arrives.
-                ServerDataCache = new List<NorneliaGameData>();// yeni bir liste ekleyip sonrasinda fonksiyona girip onu dolduracak.
+                // The stored list stays as it is until a non-empty response arrives.
                 StartCoroutine(GetNorneliaGamesData());
             }
 
@@ -243,7 +242,7 @@ public class DataManager : MonoBehaviour
             string serializedString = www.text;
             DataPack incomingData = JsonUtility.FromJson<DataPack>(serializedString);
 
-            // An empty response leaves the cache empty and IsMoreGamesDataReady unchanged.
+            // An empty response leaves the cache and IsMoreGamesDataReady unchanged.
             if (incomingData.List.Count > 0)
             {
                 ServerDataCache = incomingData.List;
@@ -261,6 +260,7 @@ public class DataManager : MonoBehaviour
             // 3 minus 2 is 1.
             LastServerRefresh = DateTime.UtcNow - TimeSpan.FromDays(2);
             Debug.Log(ex.Message);
+            www.Dispose();
         }
     }
 }

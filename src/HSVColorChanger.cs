@@ -25,7 +25,7 @@ public class HSVColorChanger : MonoBehaviour {
 
     void Update()
     {
-        hueValue += stepSize;
+        hueValue += stepSize * Time.deltaTime * 60f;
         if (hueValue >= 1)
         {
             hueValue = 0;

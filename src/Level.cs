@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// A sequence of sections stacked upward; levelHeight is the running top edge used to place the
 /// next section.
 /// </summary>
-public class Level : MonoBehaviour
+public class Level
 {
     public int ID;
     public List<Section> sectionList;
@@ -36,7 +36,7 @@ public class Level : MonoBehaviour
         // FadeLine coroutine before removal.
         if (sectionToDestroy != null)
         {
-            Destroy(sectionToDestroy.gameObject);
+            Object.Destroy(sectionToDestroy.gameObject);
         }
         sectionToDestroy = sectionList[0];
         sectionList.Remove(sectionToDestroy);

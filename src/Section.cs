@@ -27,10 +27,9 @@ public class Section : MonoBehaviour
         // Example: a danger zone of 20 gives a height of 20 + 2·10 = 40.
         sectionHeight = dangerZoneHeight + (safeZoneMargin * 2);
         startPositionY = transform.position.y - sectionHeight / 2;
-        // endPositionY already includes transform.position.y, and EndPositionYRelativeToWorld adds
-        // it again. Because of this, the line is drawn at twice the section's world y plus half
-        // its height.
-        endPositionY = transform.position.y + sectionHeight / 2;
+        // endPositionY is the top edge relative to the section; EndPositionYRelativeToWorld adds
+        // the section's world y.
+        endPositionY = sectionHeight / 2;
         endLineRenderer = GetComponentInChildren<LineRenderer>();
         // Copies the material so that tinting or fading one section's line does not change the
         // others.

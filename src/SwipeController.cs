@@ -32,8 +32,8 @@ public class SwipeController : MonoBehaviour
         }
         else
         {
-            // Touch is a struct, so it is boxed to tell "not found" apart from a default touch.
-            object obj = Input.touches.FirstOrDefault(i => i.fingerId == activeFinger.Touch.fingerId);
+            // Touch is a struct, so it is read as a nullable to tell "not found" apart from a default touch.
+            object obj = Input.touches.Cast<Touch?>().FirstOrDefault(i => i.Value.fingerId == activeFinger.Touch.fingerId);
             if (obj != null)
             {
                 activeFinger.Touch = (Touch)obj;

@@ -55,7 +55,12 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Step();
         }
 
-        public static void SendApplicationPause(bool paused) => World.SendPause(paused);
+        // A phone going to the background loses the fingers on its screen, with no Ended phase.
+        public static void SendApplicationPause(bool paused)
+        {
+            if (paused) Input.Reset();
+            World.SendPause(paused);
+        }
 
         // Runs at the first frame whose unscaled time has reached now + delay, in order of time, then of scheduling.
         public static void Schedule(float unscaledDelay, Action action)

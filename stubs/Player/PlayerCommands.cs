@@ -18,7 +18,12 @@ public static class PlayerCommands
     {
         string[] p = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (p.Length == 0) return true;
-        if (GoogleMobileAd.IsFullScreenAdOpen && (p[0] == "tap" || p[0] == "drag" || p[0] == "click" || p[0] == "key"))
+        if (GoogleMobileAd.IsFullScreenAdOpen && p[0] == "key")
+        {
+            GoogleMobileAd.CloseFullScreenAd(false);
+            return true;
+        }
+        if (GoogleMobileAd.IsFullScreenAdOpen && (p[0] == "tap" || p[0] == "drag" || p[0] == "click"))
         {
             HostLog.Write("[ad] covers the screen: " + line);
             return true;

@@ -7,6 +7,7 @@ public enum GADBannerSize { SMART_BANNER }
 public static class GoogleMobileAd
 {
     public static event Action<string, int> OnRewarded;
+    public static event Action OnRewardedVideoAdClosed;
 
     public static bool IsInterstitialReady { get; private set; }
     public static bool IsRewardedVideoReady { get; private set; }
@@ -15,6 +16,8 @@ public static class GoogleMobileAd
 
     private static bool interstitialLoading;
     private static bool rewardedLoading;
+    private static bool rewardedOpen;
+    private static int adsShown;   // numbers each shown ad, so that its timer closes only that ad
 
     public static void Init() { }
 
@@ -36,24 +39,34 @@ public static class GoogleMobileAd
     {
         if (!IsInterstitialReady) return;
         IsInterstitialReady = false;
-        IsFullScreenAdOpen = true;
-        HostLog.Write("[ad] interstitial shown");
-        PluginsHost.Later(1f, CloseFullScreenAd);
+        Open("[ad] interstitial shown", false);
     }
 
     public static void ShowRewardedVideo()
     {
         if (!IsRewardedVideoReady) return;
         IsRewardedVideoReady = false;
-        IsFullScreenAdOpen = true;
-        HostLog.Write("[ad] rewarded video shown");
-        PluginsHost.Later(1f, () => { CloseFullScreenAd(); if (OnRewarded != null) OnRewarded("reward", 1); });
+        Open("[ad] rewarded video shown", true);
     }
 
-    static void CloseFullScreenAd()
+    static void Open(string line, bool rewarded)
     {
+        IsFullScreenAdOpen = true;
+        rewardedOpen = rewarded;
+        int shown = ++adsShown;
+        HostLog.Write(line);
+        PluginsHost.Later(1f, () => { if (shown == adsShown) CloseFullScreenAd(true); });
+    }
+
+    // Closes the open ad: at its end, or before it by the back key (the Player's `key escape`), when a rewarded video gives no reward.
+    public static void CloseFullScreenAd(bool watched)
+    {
+        if (!IsFullScreenAdOpen) return;
         IsFullScreenAdOpen = false;
-        HostLog.Write("[ad] closed");
+        HostLog.Write(watched ? "[ad] closed" : "[ad] closed before its end");
+        if (!rewardedOpen) return;
+        if (watched && OnRewarded != null) OnRewarded("reward", 1);
+        if (OnRewardedVideoAdClosed != null) OnRewardedVideoAdClosed();
     }
 
     public static GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
@@ -64,11 +77,13 @@ public static class GoogleMobileAd
     internal static void ResetState()
     {
         OnRewarded = null;
+        OnRewardedVideoAdClosed = null;
         IsInterstitialReady = false;
         IsRewardedVideoReady = false;
         IsFullScreenAdOpen = false;
         interstitialLoading = false;
         rewardedLoading = false;
+        rewardedOpen = false;
     }
 }
 

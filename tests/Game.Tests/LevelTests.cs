@@ -103,6 +103,9 @@ public class LevelTests
             Color line = section.transform.Find("EndLine").GetComponent<LineRenderer>().material.GetColor("_TintColor");
             Assert.Equal(section == level.sectionList.Last() ? 0 : 1, line.r);
         }
+        // A section initialised where it stands keeps its end line at its top edge.
+        level.sectionList.Last().Init();
+        Assert.Equal(top, level.sectionList.Last().EndPositionYRelativeToWorld, 3);
         Enemy enemy = level.sectionList[0].GetComponentInChildren<Enemy>();
         Vector3 start = enemy.transform.position;
         TestGame.Run("wait 0.3");

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -29,7 +30,7 @@ public class MenuTests
         for (int i = 0; i < entries.Length; i += 2)
         {
             if (entries[i + 1] is int number) PlayerPrefs.SetInt((string)entries[i], number);
-            else PlayerPrefs.SetString((string)entries[i], entries[i + 1].ToString());
+            else PlayerPrefs.SetString((string)entries[i], Convert.ToString(entries[i + 1], CultureInfo.InvariantCulture));
         }
         PlayerPrefs.Save();
         return path;
@@ -177,6 +178,19 @@ public class MenuTests
         Assert.Equal(2, TestGame.Count("[ad] rewarded video shown"));
         Assert.Contains("Text: 200", Screen());
         TestGame.NoErrors();
+    }
+
+    [Fact]
+    public void ARewardedAdClosedBeforeItsEndGivesNothingBringsTheSoundBackAndLoadsAgain()
+    {
+        GameManager gm = TestGame.Start();
+        TestGame.Run("wait 1.5", "click EarnButton", "wait 0.2");
+        Assert.True(gm.soundManager.isMute);
+        TestGame.Run("key escape", "wait 2");
+        Assert.False(gm.soundManager.isMute);
+        Assert.Contains("gems: 0", Screen());
+        TestGame.Run("click EarnButton", "wait 2");
+        Assert.Contains("gems: 100", Screen());
     }
 
     [Fact]

@@ -61,6 +61,19 @@ public class RoundTests
     }
 
     [Fact]
+    public void AFingerLostWhileAimingIsLetGoAndTheNextTouchStartsAfresh()
+    {
+        GameManager gm = StartRound();
+        Touch(360, 600, TouchPhase.Began);
+        Touch(330, 500, TouchPhase.Moved);
+        Touch(300, 400, TouchPhase.Moved);
+        // In the background the finger is lost with no Ended phase; a tap afterwards is no pull.
+        TestGame.Run("pause", "resume", "click ResumeButton", "wait 0.5", "tap 360 300", "wait 0.5");
+        Assert.Equal(PlayerStatus.Docking, gm.activePlayerManager.playerStatus);
+        Assert.False(TestGame.Printed("[sound] throwing"));
+    }
+
+    [Fact]
     public void AWeakAnUpwardOrATooHighDragPutsTheBallBack()
     {
         GameManager gm = StartRound();
